@@ -48,7 +48,7 @@ namespace LunarCoinShareOnPickup
                     // amount.
                     if (config.unsharedLunarCoinAmount != 0)
                     {
-                        (activator as MonoBehaviour).GetComponent<CharacterBody>().master.playerCharacterMasterController.networkUser.AwardLunarCoins(config.unsharedLunarCoinAmount);
+                        activator.GetComponent<CharacterBody>().master.playerCharacterMasterController.networkUser.AwardLunarCoins(config.unsharedLunarCoinAmount);
                         UnityEngine.Object.Destroy(self.gameObject);
                     }
                 }
