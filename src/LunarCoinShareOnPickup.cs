@@ -2,7 +2,6 @@ using BepInEx;
 using BepInEx.Configuration;
 using RoR2;
 using System;
-using UnityEngine;
 
 namespace LunarCoinShareOnPickup
 {
